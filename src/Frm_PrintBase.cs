@@ -273,7 +273,7 @@ namespace Common
         public void set_隐藏或显示列(string str_列名称, bool is_是否显示)
         {
             // Dictionary.Add throws on a duplicate key, so each name can be set only once per form
-            // instance. The same holds for the other set_ methods.
+            // instance. The same holds for the other set_ methods but set_控件赋值, where the last value wins.
             this._MastColumnList.Add(str_列名称, is_是否显示);
         }
 
@@ -305,7 +305,7 @@ namespace Common
         /// <param name="str_控件值"></param>
         public void set_控件赋值(string str_控件名称, string str_控件值)
         {
-            this._StaticFieldTables.Add(str_控件名称, str_控件值);
+            this._StaticFieldTables[str_控件名称] = str_控件值;
         }
 
         /// <summary>
@@ -365,6 +365,16 @@ namespace Common
         public Frm_PrintBase()
         {
             InitializeComponent();
+        }
+
+        public Frm_PrintBase(string reportName, string tagName, printType type) : this()
+        {
+            this._ReportName = reportName;
+            this._TagName = tagName;
+            this._printType = type;
+            this._GridppReport.LoadFromFile(this._ReportFilePath + this._ReportName);
+            this._GridppReport.Initialize += this.gReport_Initialize;
+            this._GridppReport.FetchRecord += this.ReportFetchRecord;
         }
 
         /// <summary>

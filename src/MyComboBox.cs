@@ -11,78 +11,6 @@ using Frame;
 namespace Common
 
 {
-    /// <summary>
-    /// 下拉选择框类型,决定了控件的显示项目
-    /// </summary>
-    public enum EnumContentType
-    {
-        /// <summary>
-        /// 手工内容,不提供员工的下拉选择值列表
-        /// </summary>
-        Normal = 0,
-        /// <summary>
-        /// 包括操作员信息列表
-        /// </summary>
-        sys_operator = 1,
-        /// <summary>
-        /// 基础资料-库位管理
-        /// </summary>
-        Libs = 2,
-        /// <summary>
-        /// 基础资料-门店管理
-        /// </summary>
-        Shop = 3,
-        /// <summary>
-        /// 基础资料-员工信息
-        /// </summary>
-        Employee = 4,
-        
-        /// <summary>
-        /// 基础资料-供应商管理
-        /// </summary>
-        Supplier = 6,
-        /// <summary>
-        /// 基础资料-客户信息
-        /// </summary>
-        Customer = 7,
-        
-
-        /// <summary>
-        /// 零售开单的付款方式列表
-        /// </summary>
-        FinanceItem = 13,
-        
-        /// <summary>
-        /// 小票分类
-        /// </summary>
-        SmallDoc = 16,
-        /// <summary>
-        /// 基础资料-客户类别管理
-        /// </summary>
-        CustomerType = 17,
-
-        /// <summary>
-        /// 基础资料-尺码管理
-        /// </summary>
-        SizeGroup = 20,
-        /// <summary>
-        /// 基础资料-颜色
-        /// </summary>
-        ColorGroup = 21,
-        
-        /// <summary>
-        /// 基础资料-颜色
-        /// </summary>
-        Color = 30,
-        /// <summary>
-        /// 基础资料-尺码
-        /// </summary>
-        size = 31,
-        /// <summary>
-        /// 本机登录包括增加空白
-        /// </summary>
-        ComputerLogin=32
-    }
 
     /// <summary>
     /// ComboBoxEx that fills itself from the lookup list chosen by ContentType, shaped by option
@@ -223,7 +151,7 @@ namespace Common
             base.Dispose(disposing);
         }
 
-        private EnumContentType _ContentType = EnumContentType.Normal;
+        private EnumContentType _ContentType = EnumContentType.none;
         public EnumContentType ContentType
         {
             get

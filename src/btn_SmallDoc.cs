@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using EnumParameters;
-using ClassParameters;
 using DevComponents.DotNetBar;
 namespace Common
 {
@@ -83,7 +81,7 @@ namespace Common
             // Modal, so the dropdown is only reset after the editor closes.
             frm.ShowDialog();
 
-            _myComboBox_Using.ContentType = EnumParameters.EnumContentType.SmallDoc;
+            _myComboBox_Using.ContentType = EnumContentType.SmallDoc;
             _myComboBox_Using.option = var_小资料;
             // Written last, after ContentType and option have reset the list.
             _myComboBox_Using.Text = var_联动文本框的原值;

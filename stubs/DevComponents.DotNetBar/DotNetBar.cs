@@ -16,6 +16,9 @@ namespace DevComponents.DotNetBar
         public eButtonTextAlignment TextAlignment { get; set; }
         public string Tooltip { get; set; }
         public SubItemsCollection SubItems { get; } = new SubItemsCollection();
+
+        /// <summary>点击按钮，按钮隐藏时也点击（Button.PerformClick 此时什么也不做）。</summary>
+        public new void PerformClick() { OnClick(System.EventArgs.Empty); }
     }
 
     /// <summary>ButtonX 的子项集合。</summary>
