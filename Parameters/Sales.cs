@@ -186,13 +186,13 @@ order by z.库存ID", Sql.Id(销售票ID));
     public class db_Zhang_Out
     {
         /// <summary>
-        /// Σ 数量 of sale lines joined with their tickets under the given " and ..." condition
-        /// (商品ID, 门店ID, 日期, 促销ID).
+        /// Σ 数量 of the lines of paid sale tickets (票状态 已收款) under the given " and ..." condition
+        /// (商品ID, 门店ID, 日期, 促销ID); the open ticket being checked adds its own quantity.
         /// </summary>
         public decimal Get_销售量(string andCond)
         {
             return Sql.Dec(@"select coalesce(sum(rec_Zhang_Out.数量), 0) from rec_Zhang_Out
- inner join rec_Piao_Out on rec_Piao_Out.销售票ID = rec_Zhang_Out.销售票ID where 1=1 " + andCond);
+ inner join rec_Piao_Out on rec_Piao_Out.销售票ID = rec_Zhang_Out.销售票ID where rec_Piao_Out.票状态 = '已收款' " + andCond);
         }
 
         /// <summary>Σ 数量 of the ticket's non-gift lines whose goods the promotion covers.</summary>

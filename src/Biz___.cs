@@ -897,6 +897,7 @@ namespace Common
                 // the first positive line for that stock. Later lines for the same stock ID get
                 // "". For example, lines of 3 and 4 against a stock of 6 are checked as 7 and
                 // fail.
+                re = "";
                 if (oreZhang.数量 > 0)
                 {
                     Parameters.o_Zhang_Out oZhangOutX = new Parameters.o_Zhang_Out();

@@ -176,14 +176,15 @@ namespace Common.Tests
         {
             Db.Clean("rec_Zhang_Out", "rec_Piao_Out", "Set_Marketing_Detail");
             int 票ID = Ticket();
-            Db.Exec("update rec_Piao_Out set 日期 = '2024-05-03' where 销售票ID = @p0", 票ID);
+            Db.Exec("update rec_Piao_Out set 日期 = '2024-05-03', 票状态 = '已收款' where 销售票ID = @p0", 票ID);
             int a = Line(票ID, 5, 2, 100, 1, 7);
             int b = Line(票ID, 6, 3, 60, 2, 7);
             Line(票ID, 5, 1, 0, 1, 7, 1);      // gift
             Line(票ID, 9, 4, 40, 3, 0);
             int other = Ticket("T2");
-            Db.Exec("update rec_Piao_Out set 日期 = '2024-04-30', 门店ID = 1 where 销售票ID = @p0", other);
+            Db.Exec("update rec_Piao_Out set 日期 = '2024-04-30', 门店ID = 1, 票状态 = '已收款' where 销售票ID = @p0", other);
             Line(other, 5, 10, 100, 1, 7);
+            Line(Ticket("T4"), 5, 50, 100, 1, 7);   // open ticket: not sold yet
             Db.Exec("insert into Set_Marketing_Detail (促销ID, 商品ID) values (7, 5), (7, 6)");
 
             db_Zhang_Out db = new db_Zhang_Out();
