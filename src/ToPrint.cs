@@ -487,7 +487,7 @@ left join rec_piao_out on rec_piao_out.销售票ID=rec_zhang_out.销售票ID)
 
 
                 fpb.Set_报表参数值("欠款金额", oPiaoOut.欠款额.ToString());
-                fpb.Set_报表参数值("顾客储值额", rsReceivable);
+                fpb.Set_报表参数值("顾客储值额", rsReceiveAccount);
 
 
                 o_Customer oCustomer = biz_Customer.Query_oByID(oPiaoOut.顾客ID.ToString());
