@@ -263,7 +263,6 @@ namespace Common
                         o.类别 = _option;
                         objs_extern[0] = o;
                         this.DataSource = objs_extern;
-                        return;
                     }
                     else if (this._add_space)
                     {
