@@ -9,7 +9,7 @@ namespace Frame
     public static class Safety
     {
         /// <summary>
-        /// "111222333444555-12345": 15 digits derived from the machine name and s, then a 5-digit
+        /// "111222333444555-12345": 15 digits (the first 1-9) derived from the machine name and s, then a 5-digit
         /// check part computed from those digits.
         /// </summary>
         public static string sUseCode(string s)
@@ -22,7 +22,7 @@ namespace Frame
             StringBuilder digits = new StringBuilder();
             for (int i = 0; i < 15; i++)
             {
-                digits.Append((char)('0' + hash[i] % 10));
+                digits.Append((char)('0' + (i == 0 ? 1 + hash[i] % 9 : hash[i] % 10)));
             }
             return digits + "-" + CheckPart(digits.ToString());
         }

@@ -25,7 +25,7 @@ namespace Frame
 
         // Database connection (PostgreSQL).
         public static string DbHost = "127.0.0.1";
-        public static string DbPort = "5432";
+        public static string DbPort = "";
         public static string DbName = "retail";
         public static string DbUser = "postgres";
         public static string DbPassword = "";

@@ -28,7 +28,7 @@ namespace Frame.Database.base_db
             {
                 NpgsqlConnectionStringBuilder b = new NpgsqlConnectionStringBuilder();
                 b.Host = global_Set.DbHost;
-                b.Port = int.Parse(global_Set.DbPort, CultureInfo.InvariantCulture);
+                if (!string.IsNullOrEmpty(global_Set.DbPort)) b.Port = int.Parse(global_Set.DbPort, CultureInfo.InvariantCulture);
                 b.Database = global_Set.DbName;
                 b.Username = global_Set.DbUser;
                 if (!string.IsNullOrEmpty(global_Set.DbPassword)) b.Password = global_Set.DbPassword;

@@ -64,11 +64,9 @@ namespace grproLib
         IGRFields Fields { get; }
     }
 
-    /// <summary>明细字段，每个 Column 一个；按名称（不分大小写）或序号取。</summary>
+    /// <summary>明细字段，每个 Column 一个，可逐个列举。</summary>
     public interface IGRFields : IEnumerable
     {
-        int Count { get; }
-        IGRField this[object nameOrIndex] { get; }
     }
 
     /// <summary>当前记录的一个字段。</summary>
@@ -133,9 +131,9 @@ namespace grproLib
 
         public string Generate()
         {
-            Initialize?.Invoke();
             if (recordset != null)
                 recordset.Records.Clear();
+            Initialize?.Invoke();
             FetchRecord?.Invoke();
 
             var sb = new StringBuilder();
@@ -221,7 +219,6 @@ namespace grproLib
             public string ConnectionString { get; set; }
             public string QuerySQL { get; set; }
             public IGRFields Fields { get { return this; } }
-            public int Count { get { return Columns.Length; } }
 
             public void Append()
             {
@@ -233,18 +230,6 @@ namespace grproLib
                 if (current != null)
                     Records.Add(current);
                 current = null;
-            }
-
-            public IGRField this[object nameOrIndex]
-            {
-                get
-                {
-                    int index = nameOrIndex is int ? (int)nameOrIndex
-                        : Array.FindIndex(Columns, c => string.Equals(c.Name, Convert.ToString(nameOrIndex), StringComparison.OrdinalIgnoreCase));
-                    if (index < 0 || index >= Columns.Length)
-                        throw new ArgumentException("报表明细中没有字段 \"" + nameOrIndex + "\"", "nameOrIndex");
-                    return new Field(this, index);
-                }
             }
 
             public IEnumerator GetEnumerator()
