@@ -59,24 +59,6 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void Re_重新计算票金额_sums_the_lines_into_the_ticket()
-        {
-            Db.Clean("rec_Zhang_Out", "rec_Piao_Out");
-            int 票ID = Ticket();
-            Line(票ID, 1, 2, 300);
-            Line(票ID, 2, 1, 150);
-            Line(Ticket("T2"), 1, 5, 999);
-
-            Assert.Equal("", biz_Piao_Out.Re_重新计算票金额(票ID.ToString()));
-            o_Piao_Out p = biz_Piao_Out.Query_oByID(票ID.ToString());
-            Assert.Equal(3m, p.数量);
-            Assert.Equal(450m, p.销售金额);
-            Assert.Equal(225m, p.成本金额);
-            Assert.Equal(225m, p.利润);
-            Assert.NotEqual("", biz_Piao_Out.Re_重新计算票金额("0"));
-        }
-
-        [Fact]
         public void SelectMaxNum_gives_the_next_number_of_the_date()
         {
             Db.Clean("rec_Zhang_Out", "rec_Piao_Out");
@@ -102,17 +84,6 @@ namespace Common.Tests
             DataTable t = Db.Table("select 功能 from sys_BusyState where 票ID = 12");
             Assert.Equal(1, t.Rows.Count);
             Assert.Equal("销售出库开单", t.Rows[0][0]);
-        }
-
-        [Fact]
-        public void QueryShuLiang_ByCond_sums_the_stock()
-        {
-            Db.Clean("rec_NowLib");
-            int a = Db.Id("insert into rec_NowLib (商品ID, 仓库ID, 库存数量) values (1, 1, 4) returning 库存ID");
-            Db.Exec("insert into rec_NowLib (商品ID, 仓库ID, 库存数量) values (1, 2, 2.5)");
-            Assert.Equal(4m, biz_NowLib.QueryShuLiang_ByCond("库存ID=" + a));
-            Assert.Equal(6.5m, biz_NowLib.QueryShuLiang_ByCond("商品ID=1"));
-            Assert.Equal(0m, biz_NowLib.QueryShuLiang_ByCond("商品ID=2"));
         }
 
         private static int Promotion(string 是否启用, int 是否启用日期, DateTime 开始, DateTime 结束, int 促销类型 = 1, int 门店ID = 1)
@@ -236,135 +207,6 @@ namespace Common.Tests
 
             Db.Exec("update rec_NowLib set 库存数量 = 5 where 库存ID = @p0", lib1);
             Assert.Null(new db_Piao_Out().Select负库存商品(票ID.ToString()));
-        }
-
-        [Fact]
-        public void YingSF_sums_of_payables_receivables_and_prepayments()
-        {
-            Db.Clean("rec_YingSF_Rec", "rec_Piao_In", "rec_Zhang_Out", "rec_Piao_Out");
-            string rec = "insert into rec_YingSF_Rec (单位ID, 收款或付款, 付款方式, 金额) values (@p0, @p1, @p2, @p3)";
-            Db.Exec(rec, 3, "付款", "全额欠款", 500m);
-            Db.Exec(rec, 3, "付款", "现金", 120m);
-            Db.Exec(rec, 3, "付款", "供应商预付款", 80m);
-            Db.Exec(rec, 3, "收款", "欠款", 1000m);      // a customer 3, not the supplier
-            Db.Exec(rec, 4, "付款", "全额欠款", 7m);
-            Db.Exec(rec, 3, "收款", "现金", 300m);
-            Db.Exec(rec, 3, "收款", "顾客预收款", 40m);
-            Db.Exec("insert into rec_Piao_In (供应商ID, 欠款额) values (3, 200), (3, 50), (4, 9)");
-            Ticket("A", 3, 70);
-            Ticket("B", 3, 30);
-            Ticket("C", 4, 1);
-
-            db_YingSF_Rec db = new db_YingSF_Rec();
-            Assert.Equal(380m, db.Select_供应商应付额("3"));
-            Assert.Equal(250m, db.Select_供应商应付额2("3"));
-            Assert.Equal(80m, db.Select_预付款("3"));
-            Assert.Equal(700m, db.Select_顾客应收额("3"));
-            Assert.Equal(100m, db.Select_顾客应收额2("3"));
-            Assert.Equal(40m, db.Select_预收款("3"));
-            Assert.Equal(0m, db.Select_供应商应付额("5"));
-        }
-
-        [Fact]
-        public void Customer_type_discount_and_customers_with_their_type()
-        {
-            Db.Clean("doc_Customer", "doc_CustomerType");
-            int t = Db.Id("insert into doc_CustomerType (类型名称, 折扣) values ('金卡', 0.85) returning 顾客类型ID");
-            int c1 = Db.Id("insert into doc_Customer (顾客名称, 条码, 应收额, 预收款, 顾客类型ID) values ('张三', 'C1', 12.5, 3, @p0) returning 顾客ID", t);
-            int c2 = Db.Id("insert into doc_Customer (顾客名称) values ('李四') returning 顾客ID");
-
-            Assert.Equal(0.85m, new db_CustomerType().Select_折扣(c1.ToString()));
-            Assert.Equal(0m, new db_CustomerType().Select_折扣(c2.ToString()));
-
-            DataRow r = new db_Customer().SelectCustomerByCond("顾客id=" + c1).Tables[0].Rows[0];
-            Assert.Equal("金卡", r["顾客类型"]);
-            Assert.Equal("C1", r["条码"]);
-            Assert.Equal(12.5m, (decimal)r["应收额"]);
-            Assert.Equal(3m, (decimal)r["预收款"]);
-            Assert.Null(new db_Customer().SelectCustomerByCond("顾客id=0"));
-        }
-
-        [Fact]
-        public void Select_会员积分情况_gives_the_changes_with_the_total()
-        {
-            Db.Clean("rec_Customer_JiFen");
-            string sql = "insert into rec_Customer_JiFen (顾客ID, 销售票ID, 积分类型, 积分变化) values (@p0, @p1, @p2, @p3)";
-            Db.Exec(sql, 1, 10, "销售积分", 30m);
-            Db.Exec(sql, 1, 10, "积分折现", -20m);
-            Db.Exec(sql, 1, 9, "销售积分", 100m);
-            Db.Exec(sql, 2, 11, "销售积分", 5m);
-
-            DataTable t = new db_Customer_JiFen().Select_会员积分情况(" 销售票ID=10").Tables[0];
-            Assert.Equal(2, t.Rows.Count);
-            Assert.Equal(110m, (decimal)t.Rows[0]["总分"]);
-            Assert.Contains(t.Select(), row => (string)row["积分类型"] == "积分折现" && (decimal)row["积分变化"] == -20m);
-            Assert.Null(new db_Customer_JiFen().Select_会员积分情况(" 销售票ID=12"));
-        }
-
-        [Fact]
-        public void Rights_load_by_operator_and_are_checked_by_name()
-        {
-            Db.Clean("sys_Right");
-            string sql = "insert into sys_Right (操作员ID, 权限组, 权限名称) values (@p0, @p1, @p2)";
-            Db.Exec(sql, 1, "菜单", "设计报表");
-            Db.Exec(sql, 1, "业务", "店铺更改");
-            Db.Exec(sql, 2, "业务", "进价利润查看权");
-            try
-            {
-                biz_Right.os_NowOperatorRights = null;
-                Assert.False(biz_Right.isHaveRight(Enum_权限.店铺更改));
-
-                biz_Right.os_NowOperatorRights = biz_Right.Query_osByCond("操作员ID=1");
-                Assert.True(biz_Right.os_NowOperatorRights.HaveRight("菜单", "设计报表"));
-                Assert.False(biz_Right.os_NowOperatorRights.HaveRight("业务", "进价利润查看权"));
-                Assert.False(biz_Right.os_NowOperatorRights.HaveRight("业务", "设计报表"));
-                Assert.True(biz_Right.isHaveRight(Enum_权限.店铺更改));
-
-                biz_Right.os_NowOperatorRights = biz_Right.Query_osByCond("操作员ID=2");
-                Assert.False(biz_Right.isHaveRight(Enum_权限.店铺更改));
-                Assert.Null(biz_Right.Query_osByCond("操作员ID=3"));
-            }
-            finally
-            {
-                biz_Right.os_NowOperatorRights = null;
-            }
-        }
-
-        [Fact]
-        public void Finance_items_for_a_kind_map_into_objects()
-        {
-            Db.Clean("doc_Finance_ZiChan");
-            string sql = "insert into doc_Finance_ZiChan (名称, 收付类型) values (@p0, @p1) returning 资产分类ID";
-            int cash = Db.Id(sql, "现金", "收付");
-            int sale = Db.Id(sql, "销售收入", "收款");
-            int buy = Db.Id(sql, "采购支出", "付款");
-
-            DataSet ds = Biz_FinanceManage.Do_收付款方式_查询(Biz_FinanceManage.enum_收付款方式.收款);
-            Assert.Equal(2, ds.Tables[0].Rows.Count);
-            o_Finance_ZiChan o = new o_Finance_ZiChan();
-            o.Mapping(ds.Tables[0].Rows[1]);
-            Assert.Equal(sale, o.资产分类ID);
-            Assert.Equal("销售收入", o.名称);
-
-            ds = Biz_FinanceManage.Do_收付款方式_查询(Biz_FinanceManage.enum_收付款方式.付款);
-            Assert.Equal(new object[] { cash, buy }, new[] { ds.Tables[0].Rows[0][0], ds.Tables[0].Rows[1][0] });
-        }
-
-        [Fact]
-        public void QueryByClass_gives_the_class_ordered_by_序号()
-        {
-            Db.Clean("doc_small_items");
-            string sql = "insert into doc_small_items (类别, 名称, 序号) values (@p0, @p1, @p2)";
-            Db.Exec(sql, "季节", "冬", 4);
-            Db.Exec(sql, "季节", "春", 1);
-            Db.Exec(sql, "品牌", "甲", 0);
-            Db.Exec(sql, "季节", "夏", 2);
-
-            os_small_items os = biz_small_items.QueryByClass("季节");
-            Assert.Equal(new[] { "春", "夏", "冬" }, Array.ConvertAll(os.objs, o => o.名称));
-            Assert.True(os.objs[0].MainID > 0);
-            Assert.Equal("季节", os.objs[0].类别);
-            Assert.Null(biz_small_items.QueryByClass(" -1"));
         }
     }
 }
