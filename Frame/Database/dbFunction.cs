@@ -16,7 +16,6 @@ namespace Frame.Database.base_db
     {
         private static NpgsqlConnection _conn;
         private static NpgsqlTransaction _tran;
-        private static int _depth;
 
         private static readonly Regex DateLiteral = new Regex(
             @"#\s*([0-9]{4}[-/.][0-9]{1,2}[-/.][0-9]{1,2}(?:[ T]+[0-9]{1,2}:[0-9]{1,2}(?::[0-9]{1,2}(?:\.[0-9]+)?)?)?)\s*#");
@@ -126,10 +125,9 @@ namespace Frame.Database.base_db
             return o is DBNull ? null : o;
         }
 
-        /// <summary>Opens the connection and transaction that the statements up to Commit/RollBack run in. Nested calls join it.</summary>
+        /// <summary>Opens the connection and transaction that the statements up to Commit/RollBack run in.</summary>
         public static void BeginTransaction()
         {
-            if (_depth++ > 0) return;
             try
             {
                 _conn = new NpgsqlConnection(ConnectionString);
@@ -143,11 +141,10 @@ namespace Frame.Database.base_db
             }
         }
 
-        /// <summary>Commits (the outermost call) and closes the connection.</summary>
+        /// <summary>Commits and closes the connection.</summary>
         public static void Commit()
         {
-            if (_depth == 0) return;
-            if (--_depth > 0) return;
+            if (_tran == null) return;
             try
             {
                 _tran.Commit();
@@ -177,7 +174,6 @@ namespace Frame.Database.base_db
 
         private static void Close()
         {
-            _depth = 0;
             if (_tran != null) { _tran.Dispose(); _tran = null; }
             if (_conn != null) { _conn.Dispose(); _conn = null; }
         }
