@@ -21,7 +21,6 @@ namespace Frame
             this.progressBar.Location = new Point(12, 36);
             this.progressBar.Name = "progressBar";
             this.progressBar.Size = new Size(336, 20);
-            this.ClientSize = new Size(360, 68);
             this.Controls.Add(this.lb_Caption);
             this.Controls.Add(this.progressBar);
             this.ControlBox = false;
@@ -30,6 +29,8 @@ namespace Frame
             this.StartPosition = FormStartPosition.CenterScreen;
             this.TopMost = true;
             this.Text = "请稍候";
+            // Last: under Mono the border style and the caption text change the window frame.
+            this.ClientSize = new Size(360, 68);
             this.ResumeLayout(false);
         }
 
@@ -38,6 +39,7 @@ namespace Frame
         {
             progressBar.Maximum = Math.Max(total, 1);
             progressBar.Value = Math.Max(0, Math.Min(i + 1, progressBar.Maximum));
+            lb_Caption.Refresh();
             progressBar.Refresh();
         }
     }

@@ -57,7 +57,8 @@ namespace Parameters
 
         /// <summary>Switched on, and when 是否启用日期 is 1 its dates include the day of @p0.</summary>
         internal const string 有效条件 = " Set_Marketing.是否启用 = '是' and (coalesce(Set_Marketing.是否启用日期, 0) <> 1"
-            + " or cast(@p0 as date) between Set_Marketing.开始日期 and Set_Marketing.结束日期) ";
+            + " or cast(@p0 as date) between Set_Marketing.开始日期 and Set_Marketing.结束日期)"
+            + " and cast(@p0 as time) between cast(Set_Marketing.开始时段 as time) and cast(Set_Marketing.结束时段 as time) ";
 
         public static o_Marketing Query_oByID(string id) { return Table.ById(id); }
 

@@ -324,7 +324,7 @@ namespace Common
                         {
                             throw new System.Exception(text);
                         }
-                        string text2 = "赠品标志";
+                        string text2 = "赠品标志,是否积分";
                         o_Zhang_Out.赠品标志 = 0;
                         // Promotion fields are written only when a promotion was found; otherwise
                         // the stored ones stay.

@@ -88,8 +88,8 @@ namespace Common.Tests
 
         private static int Promotion(string 是否启用, int 是否启用日期, DateTime 开始, DateTime 结束, int 促销类型 = 1, int 门店ID = 1)
         {
-            return Db.Id(@"insert into Set_Marketing (门店ID, 促销类型, 类型说明, 是否启用, 是否启用日期, 开始日期, 结束日期, 是否积分)
- values (@p0, @p1, '特价促销', @p2, @p3, @p4, @p5, '否') returning 促销ID", 门店ID, 促销类型, 是否启用, 是否启用日期, 开始, 结束);
+            return Db.Id(@"insert into Set_Marketing (门店ID, 促销类型, 类型说明, 是否启用, 是否启用日期, 开始日期, 结束日期, 开始时段, 结束时段, 是否积分)
+ values (@p0, @p1, '特价促销', @p2, @p3, @p4, @p5, '2000-01-01 00:00:00', '2000-01-01 23:59:59', '否') returning 促销ID", 门店ID, 促销类型, 是否启用, 是否启用日期, 开始, 结束);
         }
 
         [Fact]

@@ -62,6 +62,9 @@ namespace Common.Tests
             int g = Goods(100), h = Goods(100);
             int 特价 = Promo("特价促销", 1);
             Db.Exec("insert into Set_Marketing_Bargain values (@p0, @p1, 50, 0)", 特价, g);
+            int 时段外 = Promo("特价促销", 1);   // newer, but its hours 00:00-00:00 exclude now
+            Db.Exec("update Set_Marketing set 结束时段 = 开始时段 where 促销ID = @p0", 时段外);
+            Db.Exec("insert into Set_Marketing_Bargain values (@p0, @p1, 40, 0)", 时段外, g);
             int 打折 = Promo("买xx件打xx折", 3, 0, 0.9m, 0.8m, 0.7m);
             Db.Exec("insert into Set_Marketing_Detail values (@p0, @p1)", 打折, h);
 

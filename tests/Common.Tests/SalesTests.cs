@@ -135,8 +135,10 @@ namespace Common.Tests
             Assert.Equal(顾客, Ticket(p.销售票ID).顾客ID);
             Assert.Equal(320m, Ticket(p.销售票ID).销售金额);
 
+            Db.Exec("update rec_Zhang_Out set 是否积分 = '否' where 销售帐ID = @p0", ls[0].销售帐ID);
             Assert.Equal("", Biz_销售.Modify_更改顾客(p.销售票ID.ToString(), 0, false));
             Assert.Equal(160m, Lines(p.销售票ID)[0].售价);
+            Assert.Equal("是", Lines(p.销售票ID)[0].是否积分);   // the price plan earns points again
             Assert.Equal(0, Ticket(p.销售票ID).顾客ID);
             Assert.Equal("票不存在", Biz_销售.Modify_更改顾客("999999", 顾客, true));
         }
