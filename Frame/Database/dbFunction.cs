@@ -19,6 +19,7 @@ namespace Frame.Database.base_db
 
         private static readonly Regex DateLiteral = new Regex(
             @"#\s*([0-9]{4}[-/.][0-9]{1,2}[-/.][0-9]{1,2}(?:[ T]+[0-9]{1,2}:[0-9]{1,2}(?::[0-9]{1,2}(?:\.[0-9]+)?)?)?)\s*#");
+        private static readonly Regex TimeLiteral = new Regex(@"^'([0-9]{1,2}:[0-9]{2}:[0-9]{2})'$");
         private static readonly Regex LeadingTop = new Regex(@"^(\s*select\s+)top\s+([0-9]+)\s+", RegexOptions.IgnoreCase);
 
         private static string ConnectionString
@@ -37,7 +38,8 @@ namespace Frame.Database.base_db
 
         /// <summary>
         /// The statement as PostgreSQL takes it: Access-style date literals #2024-01-01# (with an
-        /// optional time) outside quoted text become '2024-01-01', and a leading "select top N"
+        /// optional time) outside quoted text become '2024-01-01', a quoted time of day '12:00:00'
+        /// becomes '1900-01-01 12:00:00' as SQL Server reads it, and a leading "select top N"
         /// becomes the select with a trailing "limit N". Nothing else changes.
         /// </summary>
         public static string ToPgSql(string sql)
@@ -63,7 +65,7 @@ namespace Frame.Database.base_db
                     }
                     end++;
                 }
-                sb.Append(sql, q, end - q);
+                sb.Append(TimeLiteral.Replace(sql.Substring(q, end - q), "'1900-01-01 $1'"));
                 i = end;
             }
             string s = sb.ToString();
@@ -76,7 +78,10 @@ namespace Frame.Database.base_db
             return s;
         }
 
-        /// <summary>The result of the query, or null when the statement fails (it is then logged).</summary>
+        /// <summary>
+        /// The result of the query, or null when the statement fails (it is then logged). Bigint
+        /// columns (count(*), sums of int) come back as int, as SQL Server gives them.
+        /// </summary>
         public static DataSet GetDataSet(string sql, params object[] args)
         {
             // Inside a transaction a failed statement would abort the whole transaction in
@@ -95,6 +100,20 @@ namespace Frame.Database.base_db
                     using (NpgsqlDataAdapter da = new NpgsqlDataAdapter(cmd))
                     {
                         da.Fill(d);
+                    }
+                    foreach (DataTable t in d.Tables)
+                    {
+                        for (int k = 0; k < t.Columns.Count; k++)
+                        {
+                            DataColumn c = t.Columns[k];
+                            if (c.DataType != typeof(long)) continue;
+                            DataColumn n = t.Columns.Add(c.ColumnName + "\u0001", typeof(int));
+                            foreach (DataRow r in t.Rows) r[n] = r[c] is DBNull ? (object)DBNull.Value : Convert.ToInt32(r[c]);
+                            t.Columns.Remove(c);
+                            n.ColumnName = c.ColumnName;
+                            n.SetOrdinal(k);
+                        }
+                        t.AcceptChanges();
                     }
                     return d;
                 });

@@ -178,7 +178,7 @@ namespace Common.Tests
             Assert.Equal("( 1=1 or sum(金额) > 50 )", mq.getHaving());
             Assert.Equal(4, queries);
             // On the database: the a'b row, and the row of that day with 数量 >= 5.
-            Assert.Equal(2L, Db.Table("select count(*) from (values ('a''b', 1, date '2024-03-01'), ('x', 6, date '2024-01-05'), " +
+            Assert.Equal(2, Db.Table("select count(*) from (values ('a''b', 1, date '2024-03-01'), ('x', 6, date '2024-01-05'), " +
                 "('y', 6, date '2024-01-06'), ('z', 2, date '2024-01-05')) t(名称, 数量, 日期) where " + where).Rows[0][0]);
 
             Raise(((MagicCond)mq.Panel_Conds.Controls[0]).txt_条件值, "OnKeyPress", new KeyPressEventArgs('\r'));

@@ -31,6 +31,17 @@ namespace Common.Tests
         }
 
         [Fact]
+        public void GetDataSet_reads_a_quoted_time_of_day_as_SQL_Server_does_and_gives_counts_as_int()
+        {
+            // MagicQuery quotes a T / HH:mm:ss column's value as '12:00:00'; a [HAVING] count(*) must be int for Frm_添加条件.
+            DataTable t = dbFunction.GetDataSet("select count(*) as n, min(时间) as first from (values (timestamp '1900-01-01 09:00:00'),"
+                + " ('1900-01-01 12:30:00'), ('1900-01-01 15:00:00')) v(时间) where 时间 > '12:00:00'").Tables[0];
+            Assert.Equal(typeof(int), t.Columns["n"].DataType);
+            Assert.Equal(2, t.Rows[0]["n"]);
+            Assert.Equal(new DateTime(1900, 1, 1, 12, 30, 0), t.Rows[0]["first"]);
+        }
+
+        [Fact]
         public void Values_bind_as_parameters_and_a_failing_query_gives_null()
         {
             Assert.Equal(42, Convert.ToInt32(dbFunction.ExecuteScalar("select @p0::int + @p1::int", 40, 2)));
