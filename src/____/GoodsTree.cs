@@ -27,6 +27,7 @@ namespace Common.自定控件
         public void Refresh_Tree()
         {
             this.BeginUpdate();
+            this.SelectedNode = null;
             this.Nodes.Clear();
             TreeNode root = this.Nodes.Add("全部分类");
 

@@ -78,7 +78,7 @@ namespace DevComponents.DotNetBar
             toolTip.ToolTipTitle = caption ?? "";
             string text = toolTip.GetToolTip(control);
             if (text.Length > 0)
-                toolTip.Show(text, control);
+                toolTip.Show(text, control, 0, control.Height, toolTip.AutoPopDelay);
         }
 
         protected override void Dispose(bool disposing)

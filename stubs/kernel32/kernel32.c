@@ -36,11 +36,15 @@ int CreateFile(const char *lpFileName, unsigned int dwDesiredAccess, int dwShare
     return open(lpFileName, flags, 0666);
 }
 
-/* Writes all nNumberOfBytesToWrite bytes; stores the count written; returns nonzero on success. */
+/* Writes all nNumberOfBytesToWrite bytes; stores the count written; returns nonzero on success.
+ * The standard streams 0-2 are never a port that CreateFile opened (0 is LPTControl's handle before Open). */
 int WriteFile(int hFile, const unsigned char *lpBuffer, int nNumberOfBytesToWrite, int *lpNumberOfBytesWritten,
               void *lpOverlapped)
 {
     int done = 0;
+
+    if (hFile <= 2)
+        return 0;
 
     while (done < nNumberOfBytesToWrite) {
         ssize_t n = write(hFile, lpBuffer + done, (size_t)(nNumberOfBytesToWrite - done));
@@ -56,8 +60,8 @@ int WriteFile(int hFile, const unsigned char *lpBuffer, int nNumberOfBytesToWrit
     return done == nNumberOfBytesToWrite;
 }
 
-/* Closes the descriptor; returns nonzero on success. */
+/* Closes the descriptor; returns nonzero on success. Refuses the standard streams 0-2. */
 int CloseHandle(int hObject)
 {
-    return close(hObject) == 0;
+    return hObject > 2 && close(hObject) == 0;
 }

@@ -521,6 +521,9 @@ insert into doc_Goods (品名, 分类编号, 季节, 品牌) values ('g1', '0101
             Assert.Equal(3, events);
             t._Tree.SelectedNode = root;
             Assert.Equal("1=1", t.get_当前分类(true));
+            t._Tree.SelectedNode = 上衣;
+            t.Refresh_Tree(false);   // the old category's node is gone, and with it its condition
+            Assert.DoesNotContain("分类编号", t.get_当前条件(false));
             host.Close();
         }
     }

@@ -201,6 +201,7 @@ namespace Common.Tests
             try
             {
                 LPTControl lpt = new LPTControl();
+                Assert.False(lpt.Write("x"));   // handle 0 before Open is no port
                 Assert.True(lpt.Open(port));
                 Assert.True(lpt.Write("小票 No.1\n"));
                 Assert.True(lpt.Write(new byte[] { 0x1B, 0x40, 0x0A }));
