@@ -101,20 +101,7 @@ namespace Frame.Database.base_db
                     {
                         da.Fill(d);
                     }
-                    foreach (DataTable t in d.Tables)
-                    {
-                        for (int k = 0; k < t.Columns.Count; k++)
-                        {
-                            DataColumn c = t.Columns[k];
-                            if (c.DataType != typeof(long)) continue;
-                            DataColumn n = t.Columns.Add(c.ColumnName + "\u0001", typeof(int));
-                            foreach (DataRow r in t.Rows) r[n] = r[c] is DBNull ? (object)DBNull.Value : Convert.ToInt32(r[c]);
-                            t.Columns.Remove(c);
-                            n.ColumnName = c.ColumnName;
-                            n.SetOrdinal(k);
-                        }
-                        t.AcceptChanges();
-                    }
+                    foreach (DataTable t in d.Tables) BigintToInt(t);
                     return d;
                 });
                 if (savepoint) _tran.Release("getdataset");
@@ -189,6 +176,22 @@ namespace Frame.Database.base_db
                 Close();
             }
             SaveLog.Write_App("RollBack: " + (ex == null ? "" : ex.ToString()), true);
+        }
+
+        /// <summary>Replaces each bigint column of t by an int column of the same name and place.</summary>
+        private static void BigintToInt(DataTable t)
+        {
+            for (int k = 0; k < t.Columns.Count; k++)
+            {
+                DataColumn c = t.Columns[k];
+                if (c.DataType != typeof(long)) continue;
+                DataColumn n = t.Columns.Add(c.ColumnName + "\u0001", typeof(int));
+                foreach (DataRow r in t.Rows) r[n] = r[c] is DBNull ? (object)DBNull.Value : Convert.ToInt32(r[c]);
+                t.Columns.Remove(c);
+                n.ColumnName = c.ColumnName;
+                n.SetOrdinal(k);
+            }
+            t.AcceptChanges();
         }
 
         private static void Close()
