@@ -51,6 +51,7 @@ namespace DevComponents.DotNetBar
     {
         private readonly ToolTip toolTip = new ToolTip { IsBalloon = true };
         private readonly Dictionary<Control, string> captions = new Dictionary<Control, string>();
+        private readonly Dictionary<Control, string> texts = new Dictionary<Control, string>();
 
         public bool AntiAlias { get; set; }
         public bool ShowCloseButton { get; set; }
@@ -68,7 +69,7 @@ namespace DevComponents.DotNetBar
 
         public void SetBalloonText(Control control, string text)
         {
-            toolTip.SetToolTip(control, text);
+            texts[control] = text;
         }
 
         public void ShowBalloon(Control control)
@@ -76,8 +77,8 @@ namespace DevComponents.DotNetBar
             string caption;
             captions.TryGetValue(control, out caption);
             toolTip.ToolTipTitle = caption ?? "";
-            string text = toolTip.GetToolTip(control);
-            if (text.Length > 0)
+            string text;
+            if (texts.TryGetValue(control, out text) && text.Length > 0)
                 toolTip.Show(text, control, 0, control.Height, toolTip.AutoPopDelay);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Linq;
@@ -382,9 +383,9 @@ insert into sys_ComputerLogin (本机号) values ('PC1'), ('PC2')");
             Ui.Click(host, "btn_供应商");
             Assert.Equal(1, rows);
             Assert.Equal("张三鞋业|张三鞋业|zsxy", ch.getSupplier().名称 + "|" + label.Text + "|" + ime.Text);
-            ToolTip tip = Field<ToolTip>(Field<object>(ch, "balloonTip_供应商"), "toolTip");
+            var texts = Field<Dictionary<Control, string>>(Field<object>(ch, "balloonTip_供应商"), "texts");
             Assert.Equal("供应商名称：张三鞋业\r\n供应商分类：鞋类\r\n地址：      北京路1号\r\n联系人：    张三\r\n联系电话：  138\r\n" +
-                "应付额：    1234.50\r\n备注：      老客户\r\n", tip.GetToolTip(label));
+                "应付额：    1234.50\r\n备注：      老客户\r\n", texts[label]);
             host.Close();
         }
 
