@@ -1,5 +1,5 @@
 #!/bin/bash
-# Starts the private PostgreSQL 15 on 127.0.0.1:54329 (or reuses it when it runs) and
+# Starts the private PostgreSQL 15 on 127.0.0.1:54329 (or reuses it when it answers) and
 # loads db/schema.sql, then each further file named, into a new database (default retail).
 # Usage: bash db/pg.sh [database] [file.sql ...]
 set -e
@@ -12,7 +12,9 @@ if [ ! -f "$PGDATA/PG_VERSION" ]; then
   chown postgres "$PGDATA"
   su postgres -c "$PGBIN/initdb -D $PGDATA -U postgres -A trust -E UTF8 --locale=C.UTF-8" >/dev/null
 fi
-if ! su postgres -c "$PGBIN/pg_ctl -D $PGDATA status" >/dev/null 2>&1; then
+if ! pg_isready -h 127.0.0.1 -p $PORT -q; then
+  # A server that did not stop leaves lock files whose PID may name another process now.
+  rm -f "$PGDATA/postmaster.pid" /tmp/.s.PGSQL.$PORT /tmp/.s.PGSQL.$PORT.lock
   su postgres -c "$PGBIN/pg_ctl -D $PGDATA -l $PGDATA/log -o '-h 127.0.0.1 -p $PORT -k /tmp' -w start" >/dev/null
 fi
 DB=${1:-retail}
