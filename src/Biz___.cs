@@ -370,8 +370,8 @@ namespace Common
 
             // All promotions on the ticket are cleared first, so each one below is applied again
             // starting from plain prices. This runs in its own transaction, which commits before
-            // any promotion is applied.
-            取消促销_回复售价(int_销售票ID.ToString());
+            // any promotion is applied; when it fails, nothing is applied and false is returned.
+            if (取消促销_回复售价(int_销售票ID.ToString()) != "") { return false; }
 
             //先执行特价促销 详见此规则：进销存\销售\收银开单\销售促销功能计算规则.txt
             IList<Parameters.o_Marketing> IList促销 = new List<Parameters.o_Marketing>();
@@ -1635,7 +1635,9 @@ namespace Common
             {
                 frmD._str_提示 = @"以下商品库存不足,是否继续？ ";
                 frmD._is_询问 = true;
-                if (frmD.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
+                System.Windows.Forms.DialogResult result = frmD.ShowDialog();
+                frmD.Dispose();
+                if (result == System.Windows.Forms.DialogResult.Cancel)
                 {
                     return false;
                 }
@@ -1649,6 +1651,7 @@ namespace Common
                 frmD._str_提示 = @"以下商品库存不足,无法审核 ";
                 frmD._is_询问 = false;
                 frmD.ShowDialog();
+                frmD.Dispose();
                 return false;
             }
         }

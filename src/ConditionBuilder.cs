@@ -47,7 +47,9 @@ namespace Common
             // With an empty list, the new item becomes the first condition and gets no link.
             if (list_Condition.Items.Count < 1)
                 frmD.isEnable = false;
-            if (frmD.ShowDialog() == DialogResult.Cancel)
+            DialogResult result = frmD.ShowDialog();
+            frmD.Dispose();
+            if (result == DialogResult.Cancel)
                 return;
             AddNewCond(frmD.sType, frmD.sName, frmD.sCode, frmD.sText);
         }
@@ -107,18 +109,18 @@ namespace Common
             frmD = new FrmD_BuildCondition();
             frmD.列名 = GetColumns();
 
-            // Two-character operators come before ">", "<" and "=", so "a >= 1" matches ">="
-            // rather than ">".
+            // The operator is the first one that stands between spaces, so "a >= 1" matches ">="
+            // rather than ">", and an operator inside the value is not taken.
             string[] strLinkCode = { ">=", "<=", "<>", ">", "<", "=", "Like", "包含" };
             int iLinkCode = -1;
             string strCode = "";
             foreach (string code in strLinkCode)
             {
-                iLinkCode = list_Condition.SelectedItem.ToString().IndexOf(code);
-                if (iLinkCode != -1)
+                int i = list_Condition.SelectedItem.ToString().IndexOf(" " + code + " ");
+                if (i != -1 && (iLinkCode == -1 || i + 1 < iLinkCode))
                 {
+                    iLinkCode = i + 1;
                     strCode = code;
-                    break;
                 }
             }
             if (iLinkCode == -1)
@@ -146,7 +148,9 @@ namespace Common
                 frmD.sText = list_Condition.SelectedItem.ToString().Substring(iLinkCode + 3);
             if (strCode.Length == 4)    //四字符连接符
                 frmD.sText = list_Condition.SelectedItem.ToString().Substring(iLinkCode + 5);
-            if (frmD.ShowDialog() == DialogResult.Cancel)
+            DialogResult result = frmD.ShowDialog();
+            frmD.Dispose();
+            if (result == DialogResult.Cancel)
                 return;
             if (list_Condition.SelectedIndex == 0)
                 list_Condition.Items[list_Condition.SelectedIndex]
@@ -230,13 +234,14 @@ namespace Common
             int iLinkCode = -1;
             string strCode = "";
             
+            // As in btn_Modify_Click: the first operator between spaces, not one inside the value.
             foreach (string code in strLinkCode)
             {
-                iLinkCode = sLinkCond.IndexOf(code);
-                if (iLinkCode != -1)
+                int i = sLinkCond.IndexOf(" " + code + " ");
+                if (i != -1 && (iLinkCode == -1 || i + 1 < iLinkCode))
                 {
+                    iLinkCode = i + 1;
                     strCode = code;
-                    break;
                 }
             }
             if (iLinkCode == -1)
@@ -286,7 +291,8 @@ namespace Common
                 if (e.Index % 2 == 1)
                     e.Graphics.DrawString(strItem, Font, Brushes.Green, e.Bounds);
                 else
-                    e.Graphics.DrawString(strItem, Font, new SolidBrush(ForeColor), e.Bounds);
+                    using (SolidBrush brush = new SolidBrush(ForeColor))
+                        e.Graphics.DrawString(strItem, Font, brush, e.Bounds);
                 return;
             }
             // Selected link rows stay green on white, because links can't be selected for editing

@@ -101,6 +101,7 @@ namespace Common
                     return;
             }
             frm.ShowDialog(); 
+            frm.Dispose();
         }
 
         /// <summary>

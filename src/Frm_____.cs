@@ -78,7 +78,7 @@ namespace Common
             }
 
             //数字检查
-            if (_DataType == typeof(decimal) || _DataType == typeof(int))
+            if (_DataType == typeof(decimal) || _DataType == typeof(int) || _DataType == typeof(System.Double))
             {
                 try
                 {

@@ -37,6 +37,7 @@ namespace Common
         private string _NoShowColumns = "";
         private bool _is显示鼠标右键菜单 = true;
         private ArrayList _ColumnValChange = new ArrayList();
+        private Size _原始大小;
 
         public DataGridView dgv_Using
         {
@@ -45,7 +46,7 @@ namespace Common
                 this._dgv_Using = value;
                 if (this._dgv_Using != null)
                 {
-                    this._dgv_Using.ContextMenuStrip = this.menu_Dgv右键菜单;
+                    this._dgv_Using.ContextMenuStrip = this._is显示鼠标右键菜单 ? this.menu_Dgv右键菜单 : null;
                     this._dgv_Using.CellMouseDown += new DataGridViewCellMouseEventHandler(this.dgv_CellMouseDown);
                     this._dgv_Using.ShowCellToolTips = false;
                 }
@@ -63,7 +64,11 @@ namespace Common
             {
                 this._is显示查询按钮 = value;
                 this.btn_查询.Visible = this._is显示查询按钮;
-                this.panel_Right.Width = this._is显示查询按钮 ? 170 : 63;
+                // Only the horizontal layout uses the right panel; the vertical one keeps it at 0.
+                if (this._is横向)
+                {
+                    this.panel_Right.Width = this._is显示查询按钮 ? 170 : 63;
+                }
             }
             get
             {
@@ -283,8 +288,9 @@ namespace Common
                 if (cond.is_OR)
                 {
                     // A run of several separators adds only one " or ", and a condition after an "
-                    // or " skips the " and " prefix.
-                    if (!str.EndsWith(" or "))
+                    // or " skips the " and " prefix. A separator before any usable condition adds
+                    // nothing, as "1=1 or" would let every row through.
+                    if (!str.EndsWith(" or ") && (str != "1=1"))
                     {
                         str = str + " or ";
                     }
@@ -553,6 +559,10 @@ namespace Common
             }
             this.Panel_Conds.Controls.Add(item);
             item.BringToFront();
+            if (this.Panel_Conds.Controls.Count == 1)
+            {
+                this._原始大小 = base.Size;
+            }
             // The control grows to the new item's bottom edge plus the bottom strip plus 4, so no
             // condition is cut off.
             if (!this._is横向 && ((item.Top + item.Height) > this.Panel_Conds.Height))
@@ -664,6 +674,10 @@ namespace Common
             item.txt_条件值.KeyPress += new KeyPressEventHandler(this.magicCond_KeyPress);
             this.Panel_Conds.Controls.Add(item);
             item.BringToFront();
+            if (this.Panel_Conds.Controls.Count == 1)
+            {
+                this._原始大小 = base.Size;
+            }
             if (!this._is横向)
             {
                 if ((item.Top + item.Height) > this.Panel_Conds.Height)
@@ -680,18 +694,19 @@ namespace Common
         }
 
         /// <summary>
-        /// The control shrinks by the removed condition's size and the query runs again. Clear_条件
-        /// therefore triggers this once per condition.
+        /// The control shrinks by the removed condition's size, but not below its size before the
+        /// first condition, and the query runs again. Clear_条件 therefore triggers this once per
+        /// condition.
         /// </summary>
         private void Panel_Conds_ControlRemoved(object sender, ControlEventArgs e)
         {
             if (!this._is横向)
             {
-                base.Height -= e.Control.Height;
+                base.Height = Math.Max(base.Height - e.Control.Height, this._原始大小.Height);
             }
             else
             {
-                base.Width -= e.Control.Width;
+                base.Width = Math.Max(base.Width - e.Control.Width, this._原始大小.Width);
             }
             this.NewCondQuery_Active();
         }
@@ -701,6 +716,14 @@ namespace Common
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+            if (disposing)
+            {
+                this._Frm_新条件.Dispose();
+                if (this._dgv_Using != null)
+                {
+                    this._dgv_Using.CellMouseDown -= new DataGridViewCellMouseEventHandler(this.dgv_CellMouseDown);
+                }
             }
             base.Dispose(disposing);
         }
@@ -768,10 +791,10 @@ namespace Common
                     {
                         string str3 = this._dgv_Using.Rows[index].Cells[num2].Value.ToString();
                         // Decimal cells are shown in the column's format so the value matches what
-                        // the grid displays.
+                        // the grid displays, without group separators, which the SQL can't take.
                         if ((this._Frm_新条件.DataType == typeof(decimal)) && (this._Frm_新条件.format != ""))
                         {
-                            str3 = Frame.DataType.decimal_from_obj(str3).ToString(this._Frm_新条件.format);
+                            str3 = Frame.DataType.decimal_from_obj(str3).ToString(this._Frm_新条件.format).Replace(System.Globalization.NumberFormatInfo.CurrentInfo.NumberGroupSeparator, "");
                         }
                         this._Frm_新条件.txt_条件值.Text = str3;
                     }
@@ -783,11 +806,11 @@ namespace Common
                     {
                         try
                         {
-                            // Dates are shown as yyyy-MM-dd, and any other non-empty format
-                            // switches to HH:mm:ss. These are the two shapes that get验证数据结果
-                            // accepts. If the cast fails, the ToString text is kept.
+                            // Dates are shown as yyyy-MM-dd, and the time-only formats that
+                            // get验证数据结果 checks as times switch to HH:mm:ss. These are the two
+                            // shapes it accepts. If the cast fails, the ToString text is kept.
                             string str4 = "yyyy-MM-dd";
-                            if ((this._Frm_新条件.format != "") && (this._Frm_新条件.format != "yyyy-MM-dd"))
+                            if ((this._Frm_新条件.format == "T") || (this._Frm_新条件.format == "HH:mm:ss") || (this._Frm_新条件.format == "hh:mm:ss"))
                             {
                                 str4 = "HH:mm:ss";
                             }

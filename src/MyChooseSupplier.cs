@@ -65,6 +65,7 @@ namespace Common
                 txt_供应商IME.SelectAll();
                 txt_供应商IME.Focus();
             }
+            fm.Dispose();
         }
 
         private void MyChooseSupplier_Load(object sender, EventArgs e)

@@ -409,6 +409,8 @@ namespace Common
             if (_ContentType == EnumContentType.sys_operator)
             {
                 #region  当类型是操作员选项列表时
+                // A bound list can't be cleared, so the binding of the last load goes first.
+                this.DataSource = null;
                 this.Items.Clear();
                 os_Operator os = biz_Operator.QueryAll();
                 this.DataSource = os.objs;

@@ -116,7 +116,7 @@ namespace Common
         [System.ComponentModel.Description("是否只读状态;如果是只读则不显示下拉框")]
         public bool isReadState
         {
-            set { _isReadState = value; }
+            set { _isReadState = value; if (value) myCombox.Visible = false; }
             get { return _isReadState; }
         }
 
@@ -304,7 +304,8 @@ namespace Common
 
         private void myCombox_MouseLeave(object sender, EventArgs e)
         {
-            if (!isReadState)
+            // While the list is open the pointer leaves the combo for the list, so it stays.
+            if (!isReadState && !myCombox.DroppedDown)
                 myCombox.Visible = false;
 
         }

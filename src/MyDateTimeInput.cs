@@ -19,9 +19,12 @@ namespace Common
             get { return _isReadState; }
             set
             {
-                // Setting true while the picker is shown leaves it shown, since the leave handler
-                // then skips hiding.
+                // Setting true hides a shown picker, since the leave handler then skips hiding.
                 _isReadState = value;
+                if (value)
+                {
+                    this.dtp_日期.Visible = false;
+                }
             }
         }
 

@@ -114,15 +114,14 @@ namespace Common
 
         private void ShopMenu_AfterClick(object sender, ToolStripItemClickedEventArgs e)
         {          
-            // The filter falls back to the current store before the tag is checked, so a click on
-            // the separator also leaves it set to the current store.
-            _GetStrcond = global_Set.iShopID.ToString();     
-            // This unboxing cast requires every menu item's Tag to be a boxed int.
+            // This unboxing cast requires every menu item's Tag to be a boxed int. A click on the
+            // separator changes nothing.
             int tag = (int)e.ClickedItem.Tag;
             if (tag == 9999)
             {
                 return;
             }
+            _GetStrcond = global_Set.iShopID.ToString();     
             string str = e.ClickedItem.ToString();
             // "All stores" is recognised by its text, not by its tag of 0, and it leaves the
             // filter empty.

@@ -46,6 +46,7 @@ order by 品名";
             fpb.fill_From_SQL(sql);
 
             fpb.ShowDialog();
+            fpb.Dispose();
 
             
 
@@ -80,6 +81,7 @@ order by 品名,doc_Size.序号";
             fpb.fill_From_SQL(sql);
 
             fpb.ShowDialog();
+            fpb.Dispose();
 
             
 
@@ -118,6 +120,7 @@ order by 品名";
             fpb.fill_From_SQL(sql);
 
             fpb.ShowDialog();
+            fpb.Dispose();
 
             
 
@@ -156,6 +159,7 @@ order by 品名,doc_Size.序号";
             fpb.fill_From_SQL(sql);
 
             fpb.ShowDialog();
+            fpb.Dispose();
 
             
 
@@ -307,7 +311,7 @@ where rec_zhang_in.入库票ID=" + PiaoInID.ToString();
 select doc_Goods.品牌,品名,款号,单位
 	,doc_Color.颜色,颜色编码,doc_Size.尺码,尺码编码
 	,rec_zhang_out.吊牌价,售价,rec_zhang_out.数量,折扣,rec_zhang_out.销售金额,促销
-	,(case 折扣 when 0 then 售价 when null then 售价 else 售价/折扣 end) as 折前售价
+	,(case when 折扣 = 0 or 折扣 is null then 售价 else 售价/折扣 end) as 折前售价
 	,isnull(doc_tiaoma.条码,case 条码格式 when '0' then 款号+颜色编码+尺码编码 else 款号+尺码编码+颜色编码 end ) as 条码
 	,rec_piao_out.票号,rec_piao_out.日期,rec_piao_out.操作员,rec_piao_out.业务员,doc_customer.条码 as 顾客卡号,doc_customer.应收额,rec_piao_out.备注,rec_piao_out.优惠额,rec_piao_out.欠款额
 	,doc_customer.顾客名称,doc_customer.联系人,doc_customer.联系电话,doc_customer.联系方式2,doc_customer.顾客地址,doc_lib.仓库名称 as 发货仓库	
@@ -430,7 +434,7 @@ order by  rec_Zhang_Out.销售帐ID";
 select doc_Goods.商品ID,doc_Goods.品牌,品名,款号,单位,doc_size.序号,'['+right('000'+cast(doc_size.序号 as varchar(10)),3)+']' as 尺码2
 	,doc_Color.颜色,颜色编码,doc_Size.尺码,尺码编码
 	,rec_zhang_out.吊牌价,售价,rec_zhang_out.数量,折扣,rec_zhang_out.销售金额,促销
-	,(case 折扣 when 0 then 售价 when null then 售价 else 售价/折扣 end) as 折前售价
+	,(case when 折扣 = 0 or 折扣 is null then 售价 else 售价/折扣 end) as 折前售价
 	,isnull(条码,case 条码格式 when '0' then 款号+颜色编码+尺码编码 else 款号+尺码编码+颜色编码 end ) as 条码,doc_Goods.商品成份,doc_goodstype.名称 as 商品分类,doc_size.序号 as 尺码序号,rec_piao_out.时间
 	,[顾客信息]
 from ((((((( rec_zhang_out 
@@ -510,7 +514,7 @@ left join rec_piao_out on rec_piao_out.销售票ID=rec_zhang_out.销售票ID)
 
 
                 //业务员电话
-                o_Employee oEmployee = biz_Employee.Query_oByCond("姓名='" + escape_SQL(oPiaoOut.收款员) + "'");
+                o_Employee oEmployee = biz_Employee.Query_oByCond("姓名='" + escape_SQL(oPiaoOut.业务员) + "'");
                 if (oEmployee != null)
                 {
                     fpb.set_控件赋值("StaticBox_业务员电话", oEmployee.联系电话);
@@ -806,7 +810,7 @@ left join doc_Color on doc_Color.颜色ID=rec_PanDianDetail.颜色ID
 left join doc_Size on doc_Size.尺码ID=rec_PanDianDetail.尺码ID
 left join doc_lib on doc_lib.仓库ID=rec_PanDian.仓库ID
 Left Join doc_GoodsType on doc_Goods.分类编号=doc_GoodsType.分类编号
-left join doc_Tiaoma on rec_pandiandetail.商品ID=doc_tiaoma.商品ID 
+left join doc_Tiaoma on rec_pandiandetail.商品ID=doc_tiaoma.商品ID and rec_pandiandetail.颜色ID=doc_tiaoma.颜色ID and rec_pandiandetail.尺码ID=doc_tiaoma.尺码ID
 where rec_PanDian.盘点ID=[盘点ID]
 order by doc_goods.品名 desc 
 ";
@@ -849,19 +853,19 @@ order by doc_goods.品名 desc
             {
                 case "收款":
                     rstag = "收款单";
-                    o_Customer fk1 = biz_Customer.Query_oByID(oRec.单位ID.ToString());
+                    o_Customer fk1 = biz_Customer.Query_oByID(oRec.单位ID.ToString()) ?? new o_Customer();
                     rsCompanyName = fk1.顾客名称;
                     rsCustomerCard = fk1.条码;
                     rdec = fk1.预收款;
                     break;
                 case "付款":
                     rstag = "付款单";
-                    o_Supplier fk2 = biz_Supplier.Query_oByID(oRec.单位ID.ToString());
+                    o_Supplier fk2 = biz_Supplier.Query_oByID(oRec.单位ID.ToString()) ?? new o_Supplier();
                     rsCompanyName = fk2.名称;
                     break;
                 default:
                     rstag = "付款单";
-                    o_Customer fk = biz_Customer.Query_oByID(oRec.单位ID.ToString());
+                    o_Customer fk = biz_Customer.Query_oByID(oRec.单位ID.ToString()) ?? new o_Customer();
                     rsCompanyName = fk.顾客名称;
                     rsCustomerCard = fk.条码;
                     rdec = fk.预收款;
@@ -913,7 +917,7 @@ order by doc_goods.品名 desc
 
             Frm_PrintBase fpb = new Frm_PrintBase("应付_付款单.grf", "付款单", printType.prType_预览_打印);
 
-            o_Supplier fk = biz_Supplier.Query_oByID(pi.供应商ID.ToString());
+            o_Supplier fk = biz_Supplier.Query_oByID(pi.供应商ID.ToString()) ?? new o_Supplier();
             rsCompanyName = fk.名称;
 
 
@@ -962,7 +966,7 @@ order by doc_goods.品名 desc
 
             Frm_PrintBase fpb = new Frm_PrintBase("应付_付款单.grf", "收款单", printType.prType_预览_打印);
 
-            o_Customer fk = biz_Customer.Query_oByID(oPiaoOut.顾客ID.ToString());
+            o_Customer fk = biz_Customer.Query_oByID(oPiaoOut.顾客ID.ToString()) ?? new o_Customer();
             rsCompanyName = fk.顾客名称;
 
 
@@ -1152,6 +1156,7 @@ where 1=1 and  ";
             if (fpb.isReportDetailGridDataEmpty() == false)
             {
                 System.Windows.Forms.MessageBox.Show("没有要找印的颜色尺码");
+                fpb.Dispose();
                 return;
             }
 

@@ -80,6 +80,7 @@ namespace Common
             frm._strCaptionName = var_小资料;
             // Modal, so the dropdown is only reset after the editor closes.
             frm.ShowDialog();
+            frm.Dispose();
 
             _myComboBox_Using.ContentType = EnumContentType.SmallDoc;
             _myComboBox_Using.option = var_小资料;

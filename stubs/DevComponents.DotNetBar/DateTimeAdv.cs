@@ -43,9 +43,13 @@ namespace DevComponents.Editors.DateTimeAdv
         public bool AllowEmptyState { get; set; }
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public InputButtonSettings ButtonDropDown { get; } = new InputButtonSettings();
-        public string CustomFormat { get; set; }
+        public string CustomFormat { get { return picker.CustomFormat; } set { picker.CustomFormat = value; } }
         public bool FocusHighlightEnabled { get; set; }
-        public eDateTimePickerFormat Format { get; set; }
+        public eDateTimePickerFormat Format
+        {
+            get { return picker.Format == DateTimePickerFormat.Custom ? eDateTimePickerFormat.Custom : eDateTimePickerFormat.Short; }
+            set { picker.Format = value == eDateTimePickerFormat.Custom ? DateTimePickerFormat.Custom : DateTimePickerFormat.Short; }
+        }
         public MonthCalendarItem MonthCalendar { get; } = new MonthCalendarItem();
         public eDotNetBarStyle Style { get; set; }
 

@@ -25,7 +25,7 @@ namespace DevComponents.Editors
         }
     }
 
-    public enum eDateTimePickerFormat { Short }
+    public enum eDateTimePickerFormat { Short, Custom }
 
     /// <summary>DateTimeInput.ButtonDropDown。</summary>
     public class InputButtonSettings

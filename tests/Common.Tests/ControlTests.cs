@@ -82,10 +82,10 @@ namespace Common.Tests
                 g.Columns.Add(new DataGridViewTextBoxColumn { Name = "col_" + c, DataPropertyName = c });
             ConditionBuilder cb = new ConditionBuilder { 数据列表 = g };
             Form host = Host(cb, g);
-            Cond(host, "btn_New", null, "col_名称", "包含", "a'b");
+            Cond(host, "btn_New", null, "col_名称", "包含", "a'=b");
             Cond(host, "btn_New", "或（联合）", "col_数量", ">=", "5");
             Cond(host, "btn_New", "并且", "col_日期", "<", "2024-01-31");
-            Assert.Equal("(名称 like '%a''b%' or 数量 >= '5') and 日期 < '2024-01-31'", cb.条件字符串);
+            Assert.Equal("(名称 like '%a''=b%' or 数量 >= '5') and 日期 < '2024-01-31'", cb.条件字符串);
 
             ListBox list = Ui.Find<ListBox>(cb, "list_Condition");
             list.SelectedIndex = 2;
@@ -93,7 +93,7 @@ namespace Common.Tests
             Cond(host, "btn_Modify", "或", null, "<>", "7",
                 d => shown = string.Join("|", new[] { "cb_连接", "cb_列名", "cb_比较符", "txt_值" }.Select(n => Ui.Find<Control>(d, n).Text)));
             Assert.Equal("或（联合）|col_数量|>=|5", shown);
-            Assert.Equal("名称 like '%a''b%' or 数量 <> '7' and 日期 < '2024-01-31'", cb.条件字符串);
+            Assert.Equal("名称 like '%a''=b%' or 数量 <> '7' and 日期 < '2024-01-31'", cb.条件字符串);
 
             // Deleting the first condition (after confirming) takes the link after it too.
             list.SelectedIndex = 0;
@@ -155,9 +155,9 @@ namespace Common.Tests
             DataGridView g = new DataGridView { AllowUserToAddRows = false };
             Col(g, "名称", typeof(string));
             Col(g, "数量", typeof(decimal), "N2");
-            Col(g, "日期", typeof(DateTime), "yyyy-MM-dd");
+            Col(g, "日期", typeof(DateTime), "yyyy-MM-dd HH:mm");
             Col(g, "金额", typeof(decimal), "", "[HAVING]sum(金额)");
-            g.Rows.Add("a'b", 5m, new DateTime(2024, 1, 5), 100m);
+            g.Rows.Add("a'b", 1234.5m, new DateTime(2024, 1, 5), 100m);
             MagicQuery mq = Query(g);
             int queries = 0;
             mq.MagicQuery查询事件 += () => queries++;
@@ -166,7 +166,7 @@ namespace Common.Tests
             string seen = null;
             RightClick(g, 1);
             Add(mq, "本列查询 >=", null, null, f => seen = f.lb_列名.Text + "|" + f.cb_符号.Text + "|" + f.txt_条件值.Text);
-            Assert.Equal("数量|>=|5.00", seen);
+            Assert.Equal("数量|>=|1234.50", seen);
             RightClick(g, 2);
             Add(mq, "本列查询 =", null, null, f => seen = f.txt_条件值.Text);
             Assert.Equal("2024-01-05", seen);
@@ -174,13 +174,13 @@ namespace Common.Tests
             Add(mq, "本列查询 >", null, "50");
 
             string where = mq.getWhere();
-            Assert.Equal("( 1=1 and 名称 like '%a''b%' or 数量 >= 5.00 and 日期 = #2024-01-05# )", where);
-            // The "or" separator counts in the HAVING clause too.
-            Assert.Equal("( 1=1 or sum(金额) > 50 )", mq.getHaving());
+            Assert.Equal("( 1=1 and 名称 like '%a''b%' or 数量 >= 1234.50 and 日期 = #2024-01-05# )", where);
+            // An "or" separator before any HAVING condition adds nothing there.
+            Assert.Equal("( 1=1 and sum(金额) > 50 )", mq.getHaving());
             Assert.Equal(4, queries);
-            // On the database: the a'b row, and the row of that day with 数量 >= 5.
-            Assert.Equal(2, Db.Table("select count(*) from (values ('a''b', 1, date '2024-03-01'), ('x', 6, date '2024-01-05'), " +
-                "('y', 6, date '2024-01-06'), ('z', 2, date '2024-01-05')) t(名称, 数量, 日期) where " + where).Rows[0][0]);
+            // On the database: the a'b row, and the row of that day with 数量 >= 1234.50.
+            Assert.Equal(2, Db.Table("select count(*) from (values ('a''b', 1, date '2024-03-01'), ('x', 1300, date '2024-01-05'), " +
+                "('y', 1300, date '2024-01-06'), ('z', 2, date '2024-01-05')) t(名称, 数量, 日期) where " + where).Rows[0][0]);
 
             Raise(((MagicCond)mq.Panel_Conds.Controls[0]).txt_条件值, "OnKeyPress", new KeyPressEventArgs('\r'));
             mq.btn_查询.PerformClick();
@@ -198,12 +198,14 @@ namespace Common.Tests
             Col(g, "状态", typeof(string));
             Col(g, "备注", typeof(string), "", "(禁止查询)");
             Col(g, "编号", typeof(string));
-            g.Rows.Add("n", 1, DateTime.Now, "s", "r", "b");
+            Col(g, "折扣", typeof(double));
+            g.Rows.Add("n", 1, DateTime.Now, "s", "r", "b", 0.5);
             MagicQuery mq = Query(g);
+            int height = mq.Height;
             mq.Add_列值转换("状态", "是", "1");
             int queries = 0;
             mq.MagicQuery查询事件 += () => queries++;
-            Assert.Equal(new[] { "加条件: 名称", "加条件: 数量", "加条件: 时间", "加条件: 状态", "", Or },
+            Assert.Equal(new[] { "加条件: 名称", "加条件: 数量", "加条件: 时间", "加条件: 状态", "加条件: 折扣", "", Or },
                 Field<ContextMenuStrip>(mq, "menu_增加条件").Items.Cast<ToolStripItem>().Select(i => i.Text));
 
             Add(mq, "加条件: 名称", "开头", "x");
@@ -225,25 +227,28 @@ namespace Common.Tests
             Add(mq, "加条件: 数量", "<=", "3", refuse("abc"));
             Add(mq, "加条件: 时间", ">", "10:00:00", refuse("10:00"));
             Add(mq, "加条件: 状态", "等于", "是");
+            Add(mq, "加条件: 折扣", "<", "0.8", refuse(""));
             Item(mq, Or).PerformClick();
             RightClick(g, 4);
             Ok(boxes);
             Item(mq, "本列查询 等于").PerformClick();
             Assert.True(open);
-            Assert.Equal(3, boxes[0]);
-            Assert.Equal(5, queries);
-            Assert.Equal("( 1=1 and 名称 like 'x%' and 名称 <>'y' or 数量 <= 3 and 时间 > '10:00:00' and 状态 ='1' )", mq.getWhere());
+            Assert.Equal(4, boxes[0]);
+            Assert.Equal(6, queries);
+            Assert.Equal("( 1=1 and 名称 like 'x%' and 名称 <>'y' or 数量 <= 3 and 时间 > '10:00:00' and 状态 ='1' and 折扣 < 0.8 )", mq.getWhere());
 
             // A value that no longer fits its column is cleared and left out.
             MagicCond[] conds = mq.Panel_Conds.Controls.Cast<MagicCond>().ToArray();
             MagicCond 数量 = conds.First(c => c.lb_列名.Text == "数量");
             数量.txt_条件值.Text = "abc";
-            Assert.Equal("( 1=1 and 名称 like 'x%' and 名称 <>'y' or 时间 > '10:00:00' and 状态 ='1' )", mq.getWhere());
+            Assert.Equal("( 1=1 and 名称 like 'x%' and 名称 <>'y' or 时间 > '10:00:00' and 状态 ='1' and 折扣 < 0.8 )", mq.getWhere());
             Assert.Equal("", 数量.txt_条件值.Text);
             // A press on the left edge of a condition's label removes it and queries again.
             Raise(conds.First(c => c.cb_符号.Text == "不等于").lb_列名, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-            Assert.Equal(6, queries);
-            Assert.Equal("( 1=1 and 名称 like 'x%' or 时间 > '10:00:00' and 状态 ='1' )", mq.getWhere());
+            Assert.Equal(7, queries);
+            Assert.Equal("( 1=1 and 名称 like 'x%' or 时间 > '10:00:00' and 状态 ='1' and 折扣 < 0.8 )", mq.getWhere());
+            mq.Clear_条件();
+            Assert.Equal(height, mq.Height);
             mq.FindForm().Close();
         }
 
@@ -330,6 +335,8 @@ insert into sys_ComputerLogin (本机号) values ('PC1'), ('PC2')");
             MyComboBox cb = cl.getMyComBox();
             Assert.Equal("A店", label.Text);
             Raise(label, "OnMouseEnter", EventArgs.Empty);
+            cb.DroppedDown = true;
+            Raise(cb, "OnMouseLeave", EventArgs.Empty);
             Assert.True(cb.Visible);
             cb.SelectedIndex = 1;
             Assert.Equal("False|B店|" + b, cb.Visible + "|" + label.Text + "|" + cl.getSelectValue());

@@ -185,6 +185,7 @@ insert into rec_Zhang_In (入库票ID, 商品ID, 颜色ID, 尺码ID, 数量, 成
             Assert.EndsWith(line.Replace("\t40.0000\t-120.0000", ""), Printed(() => Pring_库存调整单(1)));
 
             Db.Exec("insert into rec_PanDian values (1, 2, '王五'); insert into rec_PanDianDetail values (1, 1, 2, 2, 2, 5, 4, -1), (2, 2, 1, 1, 1, 9, 9, 0)");
+            Db.Exec("insert into doc_Tiaoma values (2, 2, 1, 1, '6900002')");   // another colour and size of the counted goods
             Assert.Equal("TagName: 盘点单\nCompanyName: \ntxt_标题: 盘点单\n王五\t\t分仓\t5.0000\t4.0000\t-1.0000\t长裤\tK002\t条\t蓝\tL\t乙牌\t上衣\tK002L02\n",
                 Printed(() => print_盘点单(1)));
 
